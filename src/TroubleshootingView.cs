@@ -116,7 +116,7 @@ namespace Nokia.CareSuite.PlugIns.Troubleshooting
 
             // Quotes are stripped so a path cannot close the quoted /select argument early; null
             // becomes an empty selection.
-            Process.Start("explorer.exe ", "/select, \"" + (location ?? string.Empty).Replace("\"", string.Empty) + "\"");
+            Process.Start("explorer.exe", "/select, \"" + (location ?? string.Empty).Replace("\"", string.Empty) + "\"");
         }
 
         void ITroubleshootingView.CopyToClipboard(string text)
