@@ -75,12 +75,14 @@ namespace Tests
         [Fact]
         public void OpenLocationAsksTheFileManagerToSelectTheZip()
         {
-            string selection = Path.Combine(logFolder, "selection");
-            File.WriteAllText(Path.Combine(logFolder, "explorer.exe"), "#!/bin/sh\necho \"$*\" > " + selection + "\n");
-            Process.Start("chmod", "+x " + Path.Combine(logFolder, "explorer.exe")).WaitForExit();
+            // The recording file manager stands in a subfolder, which Generate does not pack.
+            string bin = Directory.CreateDirectory(Path.Combine(logFolder, "bin")).FullName;
+            string selection = Path.Combine(bin, "selection");
+            File.WriteAllText(Path.Combine(bin, "explorer.exe"), "#!/bin/sh\necho \"$*\" > " + selection + "\n");
+            Process.Start("chmod", "+x " + Path.Combine(bin, "explorer.exe")).WaitForExit();
             WriteLogFile("a.log", 0);
             string path = Environment.GetEnvironmentVariable("PATH");
-            Environment.SetEnvironmentVariable("PATH", logFolder + Path.PathSeparator + path);
+            Environment.SetEnvironmentVariable("PATH", bin + Path.PathSeparator + path);
             try
             {
                 Generate();
