@@ -1,5 +1,6 @@
 using EnviraCL;
 using Nokia.CareSuite.PlugIns.Troubleshooting.Properties;
+using System;
 using System.Collections;
 using System.Text;
 using NetEnvironment = System.Environment;
@@ -27,10 +28,20 @@ namespace Nokia.CareSuite.PlugIns.Troubleshooting
             {
                 view.SetBusyState(true, false);
                 view.SetFileList(string.Empty);
-                EnvironmentInfo environmentInfo = new EnvironmentInfo();
-                ArrayList deletedFiles = environmentInfo.DeleteLogFiles(EnvironmentInfo.AppName.APPLICATION);
-                // The list box is reused to report which files were deleted.
-                view.SetFileList(GetDeletedFiles(deletedFiles));
+                try
+                {
+                    EnvironmentInfo environmentInfo = new EnvironmentInfo();
+                    ArrayList deletedFiles = environmentInfo.DeleteLogFiles(EnvironmentInfo.AppName.APPLICATION);
+                    // The list box is reused to report which files were deleted.
+                    view.SetFileList(GetDeletedFiles(deletedFiles));
+                }
+                catch (Exception exception)
+                {
+                    // On failure the full exception text is shown in the file list, as after a
+                    // failed generation.
+                    view.SetFileList(exception.ToString());
+                }
+
                 view.SetBusyState(false, false);
             });
         }

@@ -127,9 +127,16 @@ namespace Nokia.CareSuite.PlugIns.Troubleshooting
                 return;
             }
 
-            // Clipboard.SetText throws on an empty string, so copying with an empty file list
-            // fails here.
-            Clipboard.SetText(text);
+            // Clipboard.SetText throws on an empty string, so an empty file list clears the
+            // clipboard instead.
+            if (string.IsNullOrEmpty(text))
+            {
+                Clipboard.Clear();
+            }
+            else
+            {
+                Clipboard.SetText(text);
+            }
         }
 
         void ITroubleshootingView.Close()

@@ -98,15 +98,16 @@ namespace Tests
         [Fact]
         public void CopyListPutsTheFileNamesOnTheClipboard()
         {
+            // A generation that gathers no files fills the location alone, and its empty list empties the clipboard.
+            Clipboard.SetText("earlier");
+            Click("generateButton", () => Find("locationTextBox").Text.Length > 0);
+            CopyList();
+            Assert.Equal(string.Empty, Clipboard.GetText());
+
             WriteLogFile("a.log", 0);
             WriteLogFile("b.log", 0);
             Generate();
-
-            // Mono's LinkLabel does nothing on PerformClick, so the click's event is raised as a mouse click raises it.
-            LinkLabel copyToClipboardLinkLabel = (LinkLabel)Find("copyToClipboardLinkLabel");
-            typeof(LinkLabel).GetMethod("OnLinkClicked", BindingFlags.NonPublic | BindingFlags.Instance)
-                .Invoke(copyToClipboardLinkLabel, new object[] { new LinkLabelLinkClickedEventArgs(copyToClipboardLinkLabel.Links[0]) });
-
+            CopyList();
             Assert.Equal(new[] { "a.log", "b.log" }, Clipboard.GetText().Split('\n').OrderBy(name => name));
         }
 
@@ -123,12 +124,24 @@ namespace Tests
             Assert.Empty(Directory.GetFiles(logFolder));
 
             Click("btnDeleteLogFiles", () => Find("filesTextBox").Text == Resources.NoFilesDeletedText && Find("btnDeleteLogFiles").Enabled);
+
+            // A deletion that fails shows the error, and the dialog takes clicks again.
+            Environment.SetEnvironmentVariable("TROUBLESHOOTING_LOG_FOLDER", Path.Combine(logFolder, "missing"));
+            Click("btnDeleteLogFiles", () => Find("filesTextBox").Text.Contains(typeof(DirectoryNotFoundException).FullName) && Find("btnDeleteLogFiles").Enabled);
         }
 
         [Fact]
         public void CloseButtonClosesTheDialog()
         {
             Click("closeButton", () => view.IsDisposed);
+        }
+
+        // Mono's LinkLabel does nothing on PerformClick, so the click's event is raised as a mouse click raises it.
+        private void CopyList()
+        {
+            LinkLabel copyToClipboardLinkLabel = (LinkLabel)Find("copyToClipboardLinkLabel");
+            typeof(LinkLabel).GetMethod("OnLinkClicked", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(copyToClipboardLinkLabel, new object[] { new LinkLabelLinkClickedEventArgs(copyToClipboardLinkLabel.Links[0]) });
         }
 
         private Control Find(string name)
