@@ -47,7 +47,6 @@ namespace Nokia.CareSuite.PlugIns.Troubleshooting
         /// </summary>
         public void SetBusyState(bool busyState, bool includeCopyToClipBoard)
         {
-            MethodInvoker method = null;
             if (!IsHandleCreated)
             {
                 return;
@@ -55,12 +54,7 @@ namespace Nokia.CareSuite.PlugIns.Troubleshooting
 
             if (InvokeRequired)
             {
-                if (method == null)
-                {
-                    method = delegate { SetBusyState(busyState, includeCopyToClipBoard); };
-                }
-
-                Invoke(method);
+                Invoke(new MethodInvoker(delegate { SetBusyState(busyState, includeCopyToClipBoard); }));
                 return;
             }
 
