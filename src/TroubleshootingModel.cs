@@ -35,14 +35,14 @@ namespace Nokia.CareSuite.PlugIns.Troubleshooting
                 // two workers at once; the accessor is only used as the lock object.
                 lock (applicationPreferencesAccessor)
                 {
-                    var enviraCl = new EnvironmentInfo();
+                    var environmentInfo = new EnvironmentInfo();
                     try
                     {
                         // Reset before each run so a previous failure is not reported again after
                         // a success.
                         Error = null;
-                        ZipFileName = enviraCl.CreateZipFile(EnvironmentInfo.AppName.APPLICATION, EnvironmentInfo.TimeSelection.BY_HOURS, interval);
-                        var zipFileGatheredFiles = enviraCl.GetZipFileList(ZipFileName);
+                        ZipFileName = environmentInfo.CreateZipFile(EnvironmentInfo.AppName.APPLICATION, EnvironmentInfo.TimeSelection.BY_HOURS, interval);
+                        var zipFileGatheredFiles = environmentInfo.GetZipFileList(ZipFileName);
                         FileList.Clear();
                         foreach (var item in zipFileGatheredFiles)
                         {
